@@ -2,6 +2,7 @@ using ParserLibInterface;
 using MetaGeek.Shared.CoreWiFi;
 using SharedWifi.Enum;
 using SharedWifi.MacAddress;
+using msclr.interop;
 
 
 namespace ParserLibWrapper
@@ -17,11 +18,21 @@ namespace ParserLibWrapper
 
         string _fileName;
 
-        Parser* _parser; // Unmanaged
+        Parser _parser; // Unmanaged
 
         public Wrapper(string fileName)
         {
             _fileName = fileName;
+            char* name;
+            using (marshal_context context = new marshal_context())
+            {
+                context._clean_up_list.AddLast(new UnicodeStringMarshaler(&name, fileName));
+                _parser = new Parser(name);
+            }
+            _fileType = _parser.FileType;
+            _pdArraySize = (uint)_parser.PacketDescriptors.Count;
+            for (_pdArrayIndex = 0; _pdArrayIndex < _pdArraySize; _pdArrayIndex++)
+                Model.PacketDescriptorList.Add(new PacketDescriptorWrapper(_parser.PacketDescriptors[(int)_pdArrayIndex]));
         }
 
         public string getFileType() { return _fileType; }

@@ -9,6 +9,15 @@ namespace ParserLibWrapper
         private ulong _uLongValue;
         private MacAddressType _macAddressType;
 
+        public MacAddressWrapper(byte[] bytes)
+        {
+            _bytes = bytes;
+            foreach (byte b in bytes)
+                _uLongValue = (_uLongValue << 8) | b;
+            _macAddressType = _uLongValue == 0xFFFFFFFFFFFF ? MacAddressType.Broadcast
+                : (bytes[0] & 1) == 1 ? MacAddressType.Multicast : MacAddressType.Unicast;
+        }
+
         public virtual byte[] ItsBytes { get { return _bytes; } }
         public virtual MacAddressType ItsType { get { return this._macAddressType; } }
         public virtual ulong ItsUlongValue { get { return this._uLongValue; } }       

@@ -68,7 +68,7 @@ namespace ParserLibWrapper
 
         public virtual uint ItsFrameSubtype { get { return _frameSubtype; } }
 
-        public virtual uint ItsFrameSupertype { get { return (_frameType << 2) | _frameSubtype; } }
+        public virtual uint ItsFrameSupertype { get { return (_frameType << 4) | _frameSubtype; } }
 
         public virtual uint ItsFrameType { get { return _frameType; } }
 
@@ -93,6 +93,34 @@ namespace ParserLibWrapper
         public virtual uint ItsSecondsSinceEpoch { get { return (uint)_secondsSinceEpoch; } }
 
         public PacketDescriptorWrapper() : base() { _bssidVendor = null; _clientVendor = null; }
+
+        internal PacketDescriptorWrapper(PacketDescriptor pd) : this()
+        {
+            _bssidMacAddress = Address(pd.Bssid);
+            _clientMacAddress = Address(pd.Client);
+            _destinationAddress = Address(pd.Destination);
+            _receiverAddress = Address(pd.Receiver);
+            _sourceAddress = Address(pd.Source);
+            _transmitterAddress = Address(pd.Transmitter);
+            _byteCount = pd.ByteCount;
+            _dataRate = pd.DataRate;
+            _fromBssidToClientFlag = pd.FromBssidToClient;
+            _frameSubtype = pd.FrameSubtype;
+            _frameType = pd.FrameType;
+            _flags = pd.Flags;
+            _channel = pd.Channel;
+            _rssi = pd.Rssi;
+            _duration = pd.Duration;
+            _reason = pd.Reason;
+            _packetCount = pd.PacketCount;
+            _payloadLength = pd.PayloadLength;
+            _phyType = pd.PhyType;
+            _secondsSinceEpoch = pd.Seconds;
+            _microseconds = pd.Microseconds;
+            _ssid = pd.Ssid;
+        }
+
+        static IMacAddress Address(byte[] bytes) { return bytes == null ? null : new MacAddressWrapper(bytes); }
 
         public virtual IMacAddress ItsSourceMacAddress { get { return _sourceAddress; } }
 
