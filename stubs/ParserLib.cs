@@ -34,11 +34,25 @@ internal class PacketDescriptor
     internal bool FromBssidToClient;
 }
 
+// An access point or a client, as ParserLib's tables keep them.
+internal class WifiNode
+{
+    internal byte[] Address, Bssid;
+    internal List<byte> Channels = new List<byte>(), RawIeData;
+    internal List<string> Ssids = new List<string>();
+    internal List<PhyTypeEnum> PhyTypes = new List<PhyTypeEnum>();
+    internal List<float> Rates = new List<float>();
+    internal ushort BeaconInterval, Capabilities;
+    internal bool B, N, GProtection, Wps;
+    internal uint SecurityMode;
+}
+
 internal unsafe class Parser
 {
     internal readonly string FileName;
     internal readonly string FileType = "unknown";
     internal readonly List<PacketDescriptor> PacketDescriptors = new List<PacketDescriptor>();
+    internal readonly List<WifiNode> AccessPoints = new List<WifiNode>(), Clients = new List<WifiNode>();
 
     internal Parser(char* fileName)
     {
@@ -125,6 +139,64 @@ internal unsafe class Parser
                 pd.Rssi = signal.AntennaSignalDbm;
         }
         PacketDescriptors.Add(pd);
+        if (frame is BeaconFrame beaconFrame)
+        {
+            WifiNode ap = Node(AccessPoints, pd.Bssid);
+            Update(ap, pd, elements);
+            ap.RawIeData = new List<byte>(elements.Bytes);
+            ap.BeaconInterval = beaconFrame.BeaconInterval;
+            ap.Capabilities = beaconFrame.CapabilityInformation.Field;
+            ap.B = ap.Rates.Any(r => r is 1 or 2 or 5.5f or 11);
+            ap.N = elements.FindFirstById(InformationElement.ElementId.HighThroughputCapabilities) != null;
+            InformationElement erp = elements.FindFirstById(InformationElement.ElementId.ErpInformation);
+            ap.GProtection = erp?.ValueLength > 0 && (erp.Value[0] & 0x02) != 0;
+            ap.Wps = Vendor(elements, 4);
+            ap.SecurityMode = elements.FindFirstById(InformationElement.ElementId.RobustSecurityNetwork) != null ? 3u
+                : Vendor(elements, 1) ? 2u : beaconFrame.CapabilityInformation.Privacy ? 1u : 0u;
+        }
+        if (pd.Client != null)
+        {
+            WifiNode station = Node(Clients, pd.Client);
+            Update(station, pd, frame is ProbeRequestFrame or AssociationRequestFrame ? elements : null);
+            if (pd.Bssid != null && (pd.Bssid[0] & 1) == 0)
+                station.Bssid = pd.Bssid;
+        }
+    }
+
+    static WifiNode Node(List<WifiNode> nodes, byte[] address)
+    {
+        WifiNode node = nodes.Find(n => n.Address.SequenceEqual(address));
+        if (node == null)
+            nodes.Add(node = new WifiNode { Address = address });
+        return node;
+    }
+
+    // Adds the frame's channel and PHY type, and the SSID and rates of the elements where there are any.
+    static void Update(WifiNode node, PacketDescriptor pd, InformationElementList elements)
+    {
+        AddDistinct(node.Channels, (byte)pd.Channel);
+        AddDistinct(node.PhyTypes, pd.PhyType);
+        if (elements == null)
+            return;
+        if (pd.Ssid != null)
+            AddDistinct(node.Ssids, pd.Ssid);
+        foreach (InformationElement rates in elements.FindById(InformationElement.ElementId.SupportedRates)
+                .Concat(elements.FindById(InformationElement.ElementId.ExtendedSupportedRates)))
+            foreach (byte rate in rates.Value)
+                AddDistinct(node.Rates, (rate & 0x7F) / 2f);
+    }
+
+    static void AddDistinct<T>(List<T> list, T value)
+    {
+        if (!list.Contains(value))
+            list.Add(value);
+    }
+
+    // A vendor element of Microsoft's OUI 00:50:F2 with the given type (1 WPA, 4 WPS).
+    static bool Vendor(InformationElementList elements, byte type)
+    {
+        return elements.FindById(InformationElement.ElementId.VendorSpecific)
+            .Any(e => e.ValueLength >= 4 && e.Value[0] == 0x00 && e.Value[1] == 0x50 && e.Value[2] == 0xF2 && e.Value[3] == type);
     }
 
     static byte[] Address(PhysicalAddress address)
