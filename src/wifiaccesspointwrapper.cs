@@ -23,6 +23,23 @@ namespace ParserLibWrapper
         private List<PhyTypeEnum> _observedPhyTypes;
         private List<float> _supportedRates;
 
+        internal WifiAccessPointWrapper(WifiNode ap)
+        {
+            _macAddress = new MacAddressWrapper(ap.Address);
+            _channelList = ap.Channels;
+            _rawIeData = ap.RawIeData;
+            _ssidList = ap.Ssids;
+            ItsBeaconInterval = ap.BeaconInterval;
+            ItsCapabilities = ap.Capabilities;
+            _80211bFlag = ap.B;
+            _80211nFlag = ap.N;
+            _80211gProtectionFlag = ap.GProtection;
+            _wpsFlag = ap.Wps;
+            _securityMode = ap.SecurityMode;
+            _observedPhyTypes = ap.PhyTypes;
+            _supportedRates = ap.Rates;
+        }
+
         public virtual IMacAddress ItsMacAddress { get { return _macAddress; } }
 
         public virtual List<byte> ItsChannelList { get { return _channelList; } }

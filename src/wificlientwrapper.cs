@@ -13,6 +13,15 @@ namespace ParserLibWrapper
         private List<PhyTypeEnum> _observedPhyTypes;
         private List<float> _supportedRates;
 
+        internal WifiClientWrapper(WifiNode client)
+        {
+            _macAddress = new MacAddressWrapper(client.Address);
+            _channelList = client.Channels;
+            _ssidList = client.Ssids;
+            _observedPhyTypes = client.PhyTypes;
+            _supportedRates = client.Rates;
+        }
+
         public virtual IMacAddress ItsMacAddress { get { return _macAddress; } }
 
         public virtual List<byte> ItsChannelList { get { return _channelList; } }
