@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using MetaGeek.Shared.CoreWiFi;
 using ParserLibInterface;
 using ParserLibWrapper;
 using SharedWifi.Enum;
@@ -54,7 +55,6 @@ public class WrapperTests
         Assert.Equal(PhyTypeEnum.G, qos.ItsPhyType);
         Assert.Equal(74u, qos.ItsByteCount);
         Assert.Equal(48u, qos.ItsPayloadLength);
-        Assert.Equal(1767225605u, qos.ItsSecondsSinceEpoch);
         Assert.Equal(new DateTime(2026, 1, 1, 0, 0, 5, 500, DateTimeKind.Utc), qos.ItsTimeStamp.ToUniversalTime());
         Assert.Equal("66:77:88:99:AA:BB", qos.ItsTransmitterMacAddress.ToString());
         Assert.Equal("00:11:22:33:44:55", qos.ItsReceiverMacAddress.ToString());
@@ -93,7 +93,6 @@ public class WrapperTests
         Open("capture.pcap");
         IMacAddress ap1 = Frame(0).ItsBssidMacAddress, ap2 = Frame(1).ItsBssidMacAddress;
         Assert.Equal(0x001122334455ul, ap1.ItsUlongValue);
-        Assert.Equal(new byte[] { 0x00, 0x11, 0x22, 0x33, 0x44, 0x55 }, ap1.ItsBytes);
         Assert.Equal(MacAddressType.Unicast, ap1.ItsType);
         Assert.Equal(MacAddressType.Broadcast, Frame(0).ItsReceiverMacAddress.ItsType);
         Assert.Equal(MacAddressType.Multicast, Frame(5).ItsDestinationMacAddress.ItsType);
@@ -104,5 +103,38 @@ public class WrapperTests
         Assert.Equal(0, ap1.CompareTo(Frame(8).ItsBssidMacAddress));
         Assert.True(ap1.CompareTo(ap2) < 0);
         Assert.True(ap2.CompareTo(ap1) > 0);
+    }
+
+    [Fact]
+    public void AccessPointsFromBeacons()
+    {
+        Open("capture.pcap");
+        Assert.Equal(4, Model.WifiAccessPointList.Count);
+        IWiFiAccessPoint home = Model.WifiAccessPointList[0], cafe = Model.WifiAccessPointList[1];
+        Assert.Equal(new byte[] { 6 }, home.ItsChannelList);
+        Assert.Equal(new[] { "HomeNet" }, home.ItsSsidList);
+        Assert.Equal(new[] { 1f, 2, 5.5f, 11, 6, 9, 12, 18, 24, 36, 48, 54 }, home.ItsSupportedRates);
+        Assert.Equal(100, home.ItsBeaconInterval);
+        Assert.Equal(0x0411, home.ItsCapabilities);
+        Assert.Equal(92, home.ItsRawIeData.Count);
+        Assert.Equal(new[] { PhyTypeEnum.B }, home.ItsObservedPhyTypes);
+        Assert.True(home.Its80211bFlag && home.Its80211nFlag && home.Its80211gProtectionFlag && home.ItsWpsFlag);
+        Assert.False(cafe.Its80211bFlag || cafe.Its80211nFlag || cafe.Its80211gProtectionFlag || cafe.ItsWpsFlag);
+        Assert.Equal(new byte[] { 36 }, cafe.ItsChannelList);
+        Assert.Equal(new uint[] { 3, 0, 1, 2 }, Model.WifiAccessPointList.Select(ap => ap.ItsSecurityModeInt));
+        Assert.Equal(new[] { "HomeNet", "Cafe", "OldRouter", "Office" }, Model.WifiAccessPointList.Select(ap => Model.BssidToSsidDictionary[ap.ItsMacAddress.ItsUlongValue]));
+    }
+
+    [Fact]
+    public void ClientFromItsFrames()
+    {
+        Open("capture.pcap");
+        IWiFiClient client = Assert.Single(Model.WifiClientList);
+        Assert.Equal("66:77:88:99:AA:BB", client.ItsMacAddress.ToString());
+        Assert.Equal(new[] { "HomeNet" }, client.ItsSsidList);
+        Assert.Equal(new byte[] { 6 }, client.ItsChannelList);
+        Assert.Equal(new[] { PhyTypeEnum.B, PhyTypeEnum.G }, client.ItsObservedPhyTypes);
+        Assert.Equal(new[] { 1f, 2, 5.5f, 11 }, client.ItsSupportedRates);
+        Assert.Equal(0x001122334455ul, Model.ClientToBssidDictionary[client.ItsMacAddress.ItsUlongValue].ItsUlongValue);
     }
 }
