@@ -6,19 +6,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
-using System.Runtime.InteropServices;
 using System.Text;
 using PacketDotNet;
 using PacketDotNet.Ieee80211;
 using SharedWifi.Enum;
 using SharpPcap;
 using SharpPcap.LibPcap;
-
-internal static unsafe class Module1
-{
-    // The module's release of native memory.
-    internal static void aoh(void* pointer) { Marshal.FreeHGlobal((IntPtr)pointer); }
-}
 
 internal class PacketDescriptor
 {

@@ -9,12 +9,12 @@ namespace msclr.interop
 
         private unsafe void Release()
         {
-            Module1.aoh((void*)_ptr);
+            NativeMemory.Free(_ptr);
         }
 
         private unsafe void ReleaseUnmanaged()
         {
-            Module1.aoh((void*)_ptr);
+            NativeMemory.Free(_ptr);
         }
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
@@ -22,7 +22,7 @@ namespace msclr.interop
         {
             if (disposing)
             {
-                Module1.aoh((void*)_ptr);
+                NativeMemory.Free(_ptr);
             }
             else
             {
