@@ -46,7 +46,7 @@ namespace ParserLibWrapper
 
         public virtual IMacAddress ItsBssidMacAddress { get { return _bssidMacAddress; } }
 
-        public virtual uint ItsByteCount { get { return ((uint)_byteCount); } }
+        public virtual uint ItsByteCount { get { return _byteCount; } }
 
         public virtual uint ItsChannel { get { return _channel; } }
 
@@ -132,10 +132,8 @@ namespace ParserLibWrapper
         {
             get
             {
-                DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                dateTime = dateTime.AddSeconds(_secondsSinceEpoch);
-                dateTime = dateTime.AddTicks(_microseconds * 10);
-                return dateTime.ToLocalTime();
+                return DateTime.UnixEpoch.AddSeconds(_secondsSinceEpoch)
+                    .AddTicks(_microseconds * TimeSpan.TicksPerMicrosecond).ToLocalTime();
             }
         }
 
