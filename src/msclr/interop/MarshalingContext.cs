@@ -21,9 +21,7 @@ namespace msclr.interop
             {
                 do
                 {
-                    IDisposable disposable = enumerator.Current as IDisposable;
-                    if (disposable != null)
-                        disposable.Dispose();
+                    (enumerator.Current as IDisposable)?.Dispose();
                 }
                 while (enumerator.MoveNext());
             }
@@ -40,7 +38,7 @@ namespace msclr.interop
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
 
         public class MarshalContextNodeOne
