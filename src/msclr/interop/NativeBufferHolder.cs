@@ -17,7 +17,6 @@ namespace msclr.interop
             NativeMemory.Free(_ptr);
         }
 
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             if (disposing)

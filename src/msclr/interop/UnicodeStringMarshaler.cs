@@ -25,7 +25,6 @@ namespace msclr.interop
                 Marshal.FreeHGlobal(_ip);
         }
 
-        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             if (disposing)
